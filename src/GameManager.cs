@@ -1,0 +1,139 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Tracks the remaining bullets and enemies for the level and raises the win or lose panel.
+/// </summary>
+public class GameManager : MonoBehaviour
+{
+    public static GameManager instance;
+    public Transform canvas;
+   
+    public Transform BulletUi;
+    private Transform lifeHolder;
+    private Transform gameOverPanel;
+    private Transform winPanel;
+   
+    public int enemyCount;
+
+    public int bulletCount;
+
+    private int bulletsRest;
+    
+    private int enemieRest;
+
+    public bool paused=false;
+    
+
+    public void Start()
+    {
+        instance = this;
+        // Init must run before BulettsUi, which parents the icons under the lifeHolder it sets.
+        Init();
+        enemieRest = enemyCount;
+        bulletsRest = bulletCount;
+        BulettsUi();
+
+    }
+
+    private void Update()
+    {
+        // paused is set once a result is shown, which stops Update from repeating the panel and ad
+        // every frame.
+        if (!paused)
+        {
+            CheckGameStatue();
+        }
+        
+    }
+
+    void Init()
+    {
+        // Canvas child order is fixed: 0 bullet icons, 1 game-over panel, 2 win panel.
+        lifeHolder = canvas.GetChild(0);
+        gameOverPanel = canvas.GetChild(1);
+        winPanel = canvas.GetChild(2);
+    }
+
+    public void CheckGameStatue()
+    {
+        // Win is tested first, so clearing the last enemy with the last bullet counts as a win.
+        if (bulletsRest >= 0 && enemieRest == 0)
+        {
+            Debug.Log("Win");
+            Win();
+        }
+        else if (bulletsRest == 0 && enemieRest > 0)
+        {
+            Debug.Log("Lose");
+            GameOver();
+        }
+
+    }
+
+    public void decreaseLife()
+    {
+     
+        if (bulletsRest > 0)
+        {
+                bulletsRest--;
+                // Icons are dimmed from the last one back: with 3 bullets, the first shot dims
+                // child 2.
+                Image img = lifeHolder.GetChild(bulletsRest).GetComponent<Image>();
+                ChangeAlfaColor(img);
+
+        }
+    }
+
+    void ChangeAlfaColor(Image img)
+    {
+        Color temp = img.color;
+        temp.a = 0.5f;
+        img.color = temp;
+    }
+
+    
+
+    public void enemieCounter()
+    {
+        // Keeps the count from going below zero on extra hits.
+        if (enemieRest > 0)
+        {
+            enemieRest--;
+            print(enemieRest);
+        }
+
+    }
+
+    public void GameOver()
+    {
+        
+        gameOverPanel.gameObject.SetActive(true);
+        paused = true;
+        Advertisements.Instance.ShowInterstitial();
+
+    }
+
+    public void Win()
+    {
+        
+        winPanel.gameObject.SetActive(true);
+        paused = true;
+        Advertisements.Instance.ShowInterstitial();
+        int a = LevelChanger.Instance.GetSceneIndex();
+        // Saves the current build index; the menu unlocks buttons numbered up to it.
+        PlayerPrefs.SetInt("levelReached", a);
+
+    }
+
+    public void BulettsUi()
+    {
+        
+    
+        for (int i = 0; i < bulletCount; i++)
+        {
+            Instantiate(BulletUi, lifeHolder);
+        }
+    }
+
+}

@@ -120,8 +120,8 @@ public class GameManager : MonoBehaviour
         winPanel.gameObject.SetActive(true);
         paused = true;
         Advertisements.Instance.ShowInterstitial();
-        int a = LevelChanger.Instance.GetSceneIndex();
-        // Saves the current build index; the menu unlocks buttons numbered up to it.
+        int a = LevelChanger.Instance.GetSceneIndex() + 1;
+        // Saves the next level's number (build index plus one); the menu unlocks buttons numbered up to it.
         PlayerPrefs.SetInt("levelReached", a);
 
     }

@@ -22,6 +22,8 @@ public class GameManager : MonoBehaviour
     
     private int enemieRest;
 
+    private float lastShot;
+
     public bool paused=false;
     
 
@@ -57,13 +59,14 @@ public class GameManager : MonoBehaviour
 
     public void CheckGameStatue()
     {
-        // Win is tested first, so clearing the last enemy with the last bullet counts as a win.
+        // Win is tested first, and the last bullet gets two seconds to land before a loss, so
+        // clearing the last enemy with the last bullet counts as a win.
         if (bulletsRest >= 0 && enemieRest == 0)
         {
             Debug.Log("Win");
             Win();
         }
-        else if (bulletsRest == 0 && enemieRest > 0)
+        else if (bulletsRest == 0 && enemieRest > 0 && Time.time > lastShot + 2f)
         {
             Debug.Log("Lose");
             GameOver();
@@ -77,6 +80,7 @@ public class GameManager : MonoBehaviour
         if (bulletsRest > 0)
         {
                 bulletsRest--;
+                lastShot = Time.time;
                 // Icons are dimmed from the last one back: with 3 bullets, the first shot dims
                 // child 2.
                 Image img = lifeHolder.GetChild(bulletsRest).GetComponent<Image>();
@@ -121,8 +125,10 @@ public class GameManager : MonoBehaviour
         paused = true;
         Advertisements.Instance.ShowInterstitial();
         int a = LevelChanger.Instance.GetSceneIndex() + 1;
-        // Saves the next level's number (build index plus one); the menu unlocks buttons numbered up to it.
-        PlayerPrefs.SetInt("levelReached", a);
+        // Saves the next level's number (build index plus one), unless a later level is already
+        // reached; the menu unlocks buttons numbered up to it.
+        if (a > PlayerPrefs.GetInt("levelReached", 1))
+            PlayerPrefs.SetInt("levelReached", a);
 
     }
 

@@ -22,6 +22,6 @@ public class SoundManagerScript : MonoBehaviour
     {}
     public static void PlaySound(string clip)
     {
-        audioSrc.PlayOneShot(shootSound);
+        audioSrc.PlayOneShot(clip == "enemyDeath" ? enemyDeathSound : shootSound);
     }
 }

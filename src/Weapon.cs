@@ -48,7 +48,7 @@ public class Weapon : MonoBehaviour
     }
 
 
-    private void FixedUpdate()
+    private void Update()
     {
         if (!GameManager.instance.paused)
         {
@@ -57,7 +57,7 @@ public class Weapon : MonoBehaviour
 
             if (Input.GetMouseButtonUp(0))
             {
-                // Uses the values TrackMouse stored earlier in this step, so TrackMouse must run
+                // Uses the values TrackMouse stored earlier in this frame, so TrackMouse must run
                 // first.
                 Shoot(firePointPosition, dir, rot);
             }
@@ -124,6 +124,8 @@ public class Weapon : MonoBehaviour
         GameManager.instance.decreaseLife();
 
         shoot = true;
+        // Only the latest shot's reload clears shoot.
+        StopAllCoroutines();
         StartCoroutine(Reload());
     }
 

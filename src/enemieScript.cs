@@ -14,11 +14,14 @@ public class enemieScript : MonoBehaviour
     /// </summary>
     ContactPoint2D[] contacts = new ContactPoint2D[2];
     private Vector2 collisionPoint;
+    // Set by the first deadly hit, so a dying enemy is counted once.
+    private bool dead;
 
     public void OnCollisionEnter2D(Collision2D collision)
     {
-        if (collision.gameObject.tag == "Bullet"||collision.gameObject.tag=="wall")
+        if ((collision.gameObject.tag == "Bullet"||collision.gameObject.tag=="wall") && !dead)
         {
+            dead = true;
             collision.GetContacts(contacts);
             // The count drops as soon as the hit lands, so the win check sees it before this
             // object is gone.
@@ -30,8 +33,9 @@ public class enemieScript : MonoBehaviour
             // An enemy hitting this one is stopped dead rather than pushed on.
             collision.gameObject.GetComponent<Rigidbody2D>().velocity = Vector2.zero;
         }
-        else if (collision.gameObject.tag == "saw")
+        else if (collision.gameObject.tag == "saw" && !dead)
         {
+            dead = true;
             collision.GetContacts(contacts);
             GameManager.instance.enemieCounter();
             SawDestroy(collision.gameObject.tag);

@@ -162,6 +162,8 @@ public class MonoBehaviour : Component
 
     public void StartCoroutine(IEnumerator routine) => Engine.Resume(this, routine);
 
+    public void StopAllCoroutines() => Engine.routines.RemoveAll(r => r.owner == this);
+
     public static void print(object message) => Debug.Log(message);
 
     // Messages are called by name, public or private, as the engine does.
@@ -181,7 +183,7 @@ public class WaitForSeconds
 public static class Engine
 {
     internal static int frame;
-    static readonly List<(MonoBehaviour owner, IEnumerator body, float at)> routines = new();
+    internal static readonly List<(MonoBehaviour owner, IEnumerator body, float at)> routines = new();
 
     public static IEnumerable<GameObject> objects => GameObject.all.Where(o => o.Live);
 

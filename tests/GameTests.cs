@@ -141,6 +141,17 @@ public class GameTests
     }
 
     [Fact]
+    public void EnemyHitTwiceCountsOnce()
+    {
+        Load("level3");
+        Shoot(1f, 1.5f);
+        Shoot(1f, 1.5f);
+        Engine.Run(1f);
+        Assert.Contains("2", Lines());
+        Assert.DoesNotContain("1", Lines());
+    }
+
+    [Fact]
     public void ShotSwitchHidesItsTile()
     {
         Load("level2");
@@ -179,6 +190,13 @@ public class GameTests
         Assert.True(Scenes.Click("Menu"));
         Engine.Run(1.1f);
         Assert.Equal(new[] { true, true, false }, new[] { "Level1", "Level2", "Level3" }.Select(b => Find(b).GetComponent<Button>().interactable));
+
+        // Replaying an earlier level keeps the level reached.
+        PlayerPrefs.SetInt("levelReached", 4);
+        Load("level1");
+        Shoot(0f, 0f);
+        Engine.Run(0.8f);
+        Assert.Equal(4, PlayerPrefs.GetInt("levelReached", 1));
     }
 
     [Fact]
@@ -186,7 +204,17 @@ public class GameTests
     {
         Load("level1");
         Shoot(0f, 5f);
+        Shoot(0f, 0f);
+        Engine.Run(2f);
+        Assert.NotNull(Find("WinPanel"));
+
+        // The loss waits two seconds for the last bullet to land.
+        Load("level1");
         Shoot(0f, 5f);
+        Shoot(0f, 5f);
+        Engine.Run(1.9f);
+        Assert.Null(Find("GameOverPanel"));
+        Engine.Run(0.2f);
         Assert.NotNull(Find("GameOverPanel"));
         Assert.Contains("Lose", Lines());
         Shoot(0f, 5f);

@@ -20,9 +20,9 @@ public class LevelChanger : MonoBehaviour
         FadeToLevel("level" +nr);
     }
 
-    public void FadeToLevel(string levelIndex)
+    public void FadeToLevel(string levelName)
     {
-        levelToLoad = levelIndex;
+        levelToLoad = levelName;
         // The scene loads only when OnFadeComplete runs, not here.
         animator.SetTrigger("FadeOut");
     }

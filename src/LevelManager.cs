@@ -36,7 +36,7 @@ public class LevelManager : MonoBehaviour
                 btns[i].interactable = false;
             }
         }
-        SaveAll();
+        AddListeners();
     }
 
     public void Fade(string lvl)
@@ -44,7 +44,7 @@ public class LevelManager : MonoBehaviour
         fader.FadeToLevel("level"+lvl);
     }
 
-    void SaveAll()
+    void AddListeners()
     {
         GameObject[] levelButtons = GameObject.FindGameObjectsWithTag("LevelButton");
 

@@ -30,11 +30,11 @@ public class GameManager : MonoBehaviour
     public void Start()
     {
         instance = this;
-        // Init must run before BulettsUi, which parents the icons under the lifeHolder it sets.
+        // Init must run before BulletsUi, which parents the icons under the lifeHolder it sets.
         Init();
         enemieRest = enemyCount;
         bulletsRest = bulletCount;
-        BulettsUi();
+        BulletsUi();
 
     }
 
@@ -44,7 +44,7 @@ public class GameManager : MonoBehaviour
         // every frame.
         if (!paused)
         {
-            CheckGameStatue();
+            CheckGameStatus();
         }
         
     }
@@ -57,7 +57,7 @@ public class GameManager : MonoBehaviour
         winPanel = canvas.GetChild(2);
     }
 
-    public void CheckGameStatue()
+    public void CheckGameStatus()
     {
         // Win is tested first, and the last bullet gets two seconds to land before a loss, so
         // clearing the last enemy with the last bullet counts as a win.
@@ -84,12 +84,12 @@ public class GameManager : MonoBehaviour
                 // Icons are dimmed from the last one back: with 3 bullets, the first shot dims
                 // child 2.
                 Image img = lifeHolder.GetChild(bulletsRest).GetComponent<Image>();
-                ChangeAlfaColor(img);
+                ChangeAlphaColor(img);
 
         }
     }
 
-    void ChangeAlfaColor(Image img)
+    void ChangeAlphaColor(Image img)
     {
         Color temp = img.color;
         temp.a = 0.5f;
@@ -132,7 +132,7 @@ public class GameManager : MonoBehaviour
 
     }
 
-    public void BulettsUi()
+    public void BulletsUi()
     {
         
     

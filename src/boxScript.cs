@@ -9,12 +9,12 @@ public class boxScript : MonoBehaviour
     {
         if (collision.gameObject.tag == "Bullet")
         {
-            Destrutible();
+            Break();
             Destroy(collision.gameObject);
         }
     }
 
-    private void Destrutible()
+    private void Break()
     {
         gameObject.GetComponent<Explodable>().explode();
         // The half-second delay keeps the crate alive briefly after explode() is called.

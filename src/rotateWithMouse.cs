@@ -46,7 +46,7 @@ public class rotateWithMouse : MonoBehaviour
 
     void fireBullet(Vector2 direction, float rotationZ)
     {
-        GameObject bulletTemp = Instantiate(bulletPrefab) as  GameObject;
+        GameObject bulletTemp = Instantiate(bulletPrefab);
         bulletTemp.transform.position = bulletStart.transform.position;
         bulletTemp.transform.rotation = Quaternion.Euler(0f, 0f, rotationZ);
         bulletTemp.GetComponent<Rigidbody2D>().velocity = direction * bulletSpeed;
